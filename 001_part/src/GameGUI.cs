@@ -165,6 +165,7 @@ public class GameGUI : MonoBehaviour {
 		
 		if(Input.GetKeyDown(KeyCode.Escape)) {
 			// Escape is the Android back button; scene 1 is the one also loaded for level select.
+			Time.timeScale = 1f;
 			Application.LoadLevel(1);
 		}
 		

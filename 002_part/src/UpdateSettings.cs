@@ -1,5 +1,10 @@
 using UnityEngine;
 
+[System.Serializable]
+public class SmokeSettingsClass {
+	public Vector3 randomVelocity;
+}
+
 public class UpdateSettings : MonoBehaviour {
 
 	public Color[] colors;
