@@ -78,7 +78,7 @@ public static class Host {
 	}
 
 	static string Describe(Component c) => c switch {
-		Renderer r => (r.enabled ? "" : "hidden ") + r.material,
+		Renderer r => ((r.enabled ? "" : "hidden ") + r.material).Trim(),
 		TextMesh m => "text \"" + m.text + "\"",
 		ParticleEmitter e => "emitting " + e.emit + " rndVelocity " + e.rndVelocity,
 		ParticleAnimator a => "sizeGrow " + a.sizeGrow,

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,6 +26,16 @@ public abstract class Play {
 	protected static void Run(params string[] commands) {
 		foreach(string command in commands) Host.Do(command);
 	}
+
+	protected static bool Drawn(string what) => GUI.drawn.Any(d => d.what == what);
+
+	/// <summary>Taps the centre of a GUI button drawn in the last frame.</summary>
+	protected static void Press(string button) {
+		Vector2 c = GUI.drawn.First(d => d.what == "button " + button).centre;
+		Run($"tap {c.x} {c.y}", "wait 0.02");
+	}
+
+	protected static int Lines => Object.FindObjectsOfType(typeof(LineController)).Length;
 
 	protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 }
