@@ -1,4 +1,5 @@
 // The host's part of Unity: the scenes and prefabs, built in code. Art is blank textures.
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes {
@@ -9,6 +10,7 @@ public static class Scenes {
 		Application.scenes[2] = () => Level(0, true, "Fill the cup");
 		Application.scenes[3] = () => Level(0, false, "Two lines or fewer");
 		Application.scenes[4] = () => Level(1, false, "A new world");
+		Application.scenes[5] = Fireworks;
 		// The project's gravity setting: a level is some 230 units high.
 		Physics.gravity = new Vector3(0, -300, 0);
 		Resources.makers["star"] = () => Texture("star", 64, 64);
@@ -22,6 +24,93 @@ public static class Scenes {
 			drop.AddComponent<Drop>();
 			return drop;
 		};
+		Resources.makers["ExplosionBasic"] = () => Explosion("ExplosionBasic", 0, false);
+		Resources.makers["ExplosionTrails"] = () => Explosion("ExplosionTrails", 8, false);
+		Resources.makers["ExplosionCrackle"] = () => Explosion("ExplosionCrackle", 8, true);
+		Resources.makers["Trail"] = () => {
+			GameObject trail = Make("Trail", 0, 0, 3, 3);
+			trail.AddComponent<Renderer>();
+			trail.AddComponent<Rigidbody>().useGravity = false;
+			Gravity gravity = trail.AddComponent<Gravity>();
+			gravity.force = -150;
+			gravity.time = 0.5f;
+			return trail;
+		};
+		Resources.makers["Crackle"] = () => {
+			GameObject crackle = Make("Crackle", 0, 0);
+			crackle.AddComponent<Renderer>();
+			crackle.AddComponent<ParticleEmitter>();
+			return crackle;
+		};
+	}
+
+	// Both rockets share one palette, so the colours that ChangeColors gives the settings' rocket
+	// reach both.
+	static void Fireworks() {
+		MakeCamera(240);
+		GameObject launcher = Make("RocketLauncher", 0, -200);
+		Transform[] explosions = new[] { "ExplosionBasic", "ExplosionTrails", "ExplosionCrackle" }
+			.Select(name => (Transform)Resources.Load(name, typeof(Transform))).ToArray();
+		Color[] palette = { Color.red, Color.green, Color.white };
+		Rocket[] rockets = { Rocket("Rocket1", -100, launcher, explosions, palette), Rocket("Rocket2", 100, launcher, explosions, palette) };
+		UpdateSettings settings = Make("Settings", 0, 0).AddComponent<UpdateSettings>();
+		settings.colors = new[] { new Color(1, 0.5f, 0), new Color(0.8f, 0.2f, 1), new Color(0.2f, 1, 1) };
+		settings.fireWorks = explosions.Select(e => e.GetComponent<Explosion>()).ToArray();
+		settings.smokeEffects = rockets.Select(r => r.smokeTrail.particleEmitter).ToArray();
+		settings.glowEffects = rockets.Select(r => r.glow.gameObject).ToArray();
+		settings.rocket = rockets[0];
+		settings.smokeSettings = new SmokeSettingsClass { randomVelocity = new Vector3(2, 5, 2) };
+		settings.glowGrow = 0.5f;
+		GameObject callback = Make("Callback", 0, 200);
+		callback.AddComponent<AudioSource>();
+		callback.AddComponent<Renderer>();
+		callback.AddComponent<CallbackExample>();
+		Make("MuteReader", 0, 0).AddComponent<MuteReader>();
+	}
+
+	static Rocket Rocket(string name, float x, GameObject launcher, Transform[] explosions, Color[] palette) {
+		GameObject g = Make(name, x, -200, 4, 12);
+		g.transform.parent = launcher.transform;
+		g.AddComponent<Rigidbody>();
+		g.AddComponent<Renderer>();
+		g.AddComponent<AudioSource>();
+		g.AddComponent<ParticleEmitter>();
+		Rocket rocket = g.AddComponent<Rocket>();
+		rocket.force = 450;
+		rocket.timeMin = 1;
+		rocket.timeMax = 1.5f;
+		rocket.explosions = explosions;
+		rocket.colors = palette;
+		GameObject smoke = Make("SmokeTrail", x, -200);
+		smoke.transform.parent = g.transform;
+		smoke.AddComponent<ParticleEmitter>();
+		smoke.AddComponent<DestroyTime>().time = 0.8f;
+		rocket.smokeTrail = smoke.transform;
+		GameObject glow = Make("Glow", x, -200);
+		glow.transform.parent = g.transform;
+		rocket.glow = glow.AddComponent<ParticleEmitter>();
+		glow.AddComponent<ParticleAnimator>();
+		glow.AddComponent<Renderer>();
+		glow.AddComponent<GetParentColor>();
+		return rocket;
+	}
+
+	static GameObject Explosion(string name, int trails, bool crackling) {
+		GameObject g = Make(name, 0, 0, 20, 20);
+		g.AddComponent<Renderer>();
+		g.AddComponent<AudioSource>();
+		Explosion explosion = g.AddComponent<Explosion>();
+		explosion.explosionColors = new[] { Color.white, Color.white, Color.white };
+		explosion.isBasicExplosion = trails == 0;
+		explosion.explosionDetail = explosion.crackling = crackling;
+		explosion.trails = trails;
+		explosion.trailVelocity = 400;
+		explosion.trail = (Transform)Resources.Load("Trail", typeof(Transform));
+		explosion.cracklingEffect = (Transform)Resources.Load("Crackle", typeof(Transform));
+		GameObject glow = Make("Glow", 0, 0, 40, 40);
+		glow.transform.parent = g.transform;
+		explosion.glow = glow.AddComponent<Renderer>();
+		return g;
 	}
 
 	static void Splash() {

@@ -86,7 +86,6 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random rng = new System.Random();
-		public static int seed { set { rng = new System.Random(value); } }
 		public static float value => (float)rng.NextDouble();
 		public static float Range(float min, float max) => min + value * (max - min);
 	}
