@@ -119,7 +119,7 @@ public static class Scenes {
 		Make("Splash", 0, 0).AddComponent<global::Splash>().logo = logo;
 	}
 
-	// One world unit is one pixel; zone "1_" starts one screen to the right.
+	// One world unit is one pixel; level 3 stands in zone "1_", a long swipe to the right.
 	static void Menu() {
 		MakeCamera(240).AddComponent<MouseEventWrapper>();
 		GameObject menu = Make("MainMenu", 0, 0);
@@ -128,10 +128,10 @@ public static class Scenes {
 		main.background = Texture("background", 1024, 512);
 		menu.AddComponent<SwipeControlXY>();
 		Make("0_Garden", 0, 0).transform.parent = menu.transform;
-		Make("1_Forest", 800, 0).transform.parent = menu.transform;
+		Make("1_Forest", 600, 0).transform.parent = menu.transform;
 		LevelButton(1, -100, menu);
 		LevelButton(2, 100, menu);
-		LevelButton(3, 800, menu);
+		LevelButton(3, 600, menu);
 	}
 
 	static void LevelButton(int level, float x, GameObject menu) {

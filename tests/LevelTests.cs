@@ -161,7 +161,7 @@ public class LevelTests : Play {
 		Press("levelSelect");
 		Run("wait 0.7");
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(800f, Find<Camera>("Main Camera").transform.position.x);
+		Assert.Equal(600f, Find<Camera>("Main Camera").transform.position.x);
 	}
 
 	[Fact]

@@ -24,7 +24,7 @@ public class MenuTests : Play {
 
 		MainMenu.returnToZone = 1;
 		Run("load 1", "wait 0.6");
-		Assert.Equal(800f, Find<Camera>("Main Camera").transform.position.x);
+		Assert.Equal(600f, Find<Camera>("Main Camera").transform.position.x);
 		Assert.Single(Regex.Matches(Log, "HandyLog Initialize"));
 		Assert.Single(Regex.Matches(Log, "HandyLog View"));
 

@@ -30,7 +30,7 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public Material material = new Material((Shader)null);
 		public bool enabled = true;
-		public Bounds bounds => new Bounds { center = transform.position, extents = transform.lossyScale * 0.5f };
+		public Bounds bounds => new Bounds { extents = transform.lossyScale * 0.5f };
 
 		internal override Component Copy(GameObject owner) {
 			var r = (Renderer)base.Copy(owner);

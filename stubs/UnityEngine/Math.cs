@@ -50,7 +50,6 @@ namespace UnityEngine {
 		public static Color black => new Color(0, 0, 0);
 		public static Color red => new Color(1, 0, 0);
 		public static Color green => new Color(0, 1, 0);
-		public static Color blue => new Color(0, 0, 1);
 		public static Color yellow => new Color(1, 0.92f, 0.016f);
 		public static Color Lerp(Color x, Color y, float t) {
 			t = Mathf.Clamp01(t);
@@ -66,7 +65,7 @@ namespace UnityEngine {
 	}
 
 	public struct Bounds {
-		public Vector3 center, extents;
+		public Vector3 extents;
 	}
 
 	public static class Mathf {

@@ -138,16 +138,8 @@ namespace UnityEngine {
 	}
 
 	public class Behaviour : Component {
-		bool isEnabled = true;
+		public bool enabled = true;
 		internal bool awake, started;
-		public bool enabled {
-			get => isEnabled;
-			set {
-				if (isEnabled == value) return;
-				isEnabled = value;
-				if (awake) Engine.Call(this, value ? "OnEnable" : "OnDisable");
-			}
-		}
 
 		internal override Component Copy(GameObject owner) {
 			var b = (Behaviour)base.Copy(owner);
