@@ -85,13 +85,10 @@ namespace UnityEngine {
 	/// <summary>An axis-aligned box: center and size are scaled with the object, its rotation is not applied.</summary>
 	public sealed class BoxCollider : Collider {
 		public Vector3 center, size = Vector3.one;
-		internal Vector3 Min => transform.position + Vector3.Scale(center, transform.lossyScale) - Half;
-		internal Vector3 Max => transform.position + Vector3.Scale(center, transform.lossyScale) + Half;
-		Vector3 Half {
-			get {
-				Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f;
-				return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-			}
+		internal (Vector3 min, Vector3 max) Box() {
+			Vector3 scale = transform.lossyScale, c = transform.position + Vector3.Scale(center, scale);
+			Vector3 s = Vector3.Scale(size, scale) * 0.5f, half = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+			return (c - half, c + half);
 		}
 	}
 
@@ -158,7 +155,7 @@ namespace UnityEngine {
 			hit = new RaycastHit { distance = distance };
 			Vector3 o = ray.origin;
 			foreach (BoxCollider c in FindObjectsOfType(typeof(BoxCollider))) {
-				Vector3 min = c.Min, max = c.Max;
+				var (min, max) = c.Box();
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || o.x < min.x || o.x > max.x || o.y < min.y || o.y > max.y || max.z < o.z) continue;
 				float d = Mathf.Max(min.z - o.z, 0);
 				if (d <= hit.distance) hit = new RaycastHit { collider = c, distance = d };
@@ -181,11 +178,12 @@ namespace UnityEngine {
 				r.acceleration = Vector3.zero;
 			}
 			BoxCollider[] boxes = FindObjectsOfType(typeof(BoxCollider)).Cast<BoxCollider>().ToArray();
+			var bounds = boxes.Select(b => b.Box()).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < boxes.Length; i++) {
 				for (int j = i + 1; j < boxes.Length; j++) {
 					BoxCollider a = boxes[i], b = boxes[j];
-					if (!(Moving(a) || Moving(b)) || ignored.Contains((a, b)) || !Overlap(a, b, out Vector3 normal)) continue;
+					if (!(Moving(a) || Moving(b)) || ignored.Contains((a, b)) || !Overlap(bounds[i], bounds[j], out Vector3 normal)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Engine.Send(a.gameObject, "OnCollisionEnter", Hit(b, normal), SendMessageOptions.DontRequireReceiver);
@@ -199,9 +197,9 @@ namespace UnityEngine {
 			new Collision { collider = other, contacts = new[] { new ContactPoint { point = other.transform.position, normal = normal } } };
 
 		/// <summary>The normal, for a, points from b toward a along the axis of least overlap.</summary>
-		static bool Overlap(BoxCollider a, BoxCollider b, out Vector3 normal) {
+		static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b, out Vector3 normal) {
 			normal = Vector3.zero;
-			Vector3 amin = a.Min, amax = a.Max, bmin = b.Min, bmax = b.Max;
+			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
 			float x = Mathf.Min(amax.x, bmax.x) - Mathf.Max(amin.x, bmin.x);
 			float y = Mathf.Min(amax.y, bmax.y) - Mathf.Max(amin.y, bmin.y);
 			float z = Mathf.Min(amax.z, bmax.z) - Mathf.Max(amin.z, bmin.z);

@@ -115,8 +115,7 @@ namespace UnityEngine {
 			Object a = make();
 			building = was;
 			if (a is GameObject || a is Component) {
-				GameObject g = a as GameObject ?? ((Component)a).gameObject;
-				foreach (GameObject d in Tree(g)) objects.Remove(d);
+				foreach (GameObject d in Tree(Object.Root(a))) objects.Remove(d);
 			}
 			return a;
 		}

@@ -36,7 +36,7 @@ namespace UnityEngine {
 			return map[original];
 		}
 
-		static GameObject Root(Object o) => o as GameObject ?? ((Component)o).gameObject;
+		internal static GameObject Root(Object o) => o as GameObject ?? ((Component)o).gameObject;
 
 		static GameObject Copy(GameObject source, Dictionary<Object, Object> map, List<GameObject> made) {
 			var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
