@@ -67,6 +67,14 @@ public class LevelTests : Play {
 		Run("wait 0.1");
 		Input.acceleration = Vector3.zero;
 		Assert.Equal(0, Lines);
+
+		// A device held still reads gravity, about one g, which is no shake.
+		Input.acceleration = new Vector3(0.1f, -1f, 0);
+		Run("load 3");
+		DrawLines(1);
+		Run("wait 0.5");
+		Input.acceleration = Vector3.zero;
+		Assert.Equal(1, Lines);
 	}
 
 	[Fact]

@@ -35,6 +35,7 @@ public class GameController : MonoBehaviour {
 	public string startString = string.Empty;
 	
 	public float eraseShakeThreshold = 1f; ///< threshold for acceleration-based shake erase
+	private Vector3 gravity; ///< slowly followed acceleration reading, taken out before the shake check
 
 	private bool simulateShake;
 	private TutorialHere tut;
@@ -49,6 +50,7 @@ public class GameController : MonoBehaviour {
         Instantiate(gameGUIPrefab);
 		instance = this;
 		mainCamera = Camera.main;
+		gravity = Input.acceleration;
 		// The array size is fixed here, and the check before drawing keeps the index below
 		// maxLineCount.
 		lines = new Transform[maxLineCount];
@@ -186,13 +188,15 @@ public class GameController : MonoBehaviour {
 	}
 	
 	void Update () {
+		gravity = Vector3.Lerp(gravity, Input.acceleration, 0.1f);
 		
 		if (tut != null && !tut.Complete) return;
 		
 		// This relies on the enum order: Pause and every state after it stop input.
 		if (state >= GameState.Pause) return;
 		
-		Vector3 accel = Input.acceleration;
+		// The reading includes gravity, so a device held still would read about one g.
+		Vector3 accel = Input.acceleration - gravity;
 		// Squared values are compared to avoid a square root.
 		if (accel.sqrMagnitude > (eraseShakeThreshold * eraseShakeThreshold) || simulateShake) {
 			// Only the first currentLineCount slots hold lines. Resetting the count lets new lines

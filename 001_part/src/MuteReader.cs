@@ -3,7 +3,7 @@ using System.Collections;
 
 public class MuteReader : MonoBehaviour {
 	
-	ArrayList muteReaders = new ArrayList();
+	static ArrayList muteReaders = new ArrayList();
 	void Start () {
 	
 	}

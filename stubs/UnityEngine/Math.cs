@@ -34,6 +34,7 @@ namespace UnityEngine {
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
