@@ -230,9 +230,9 @@ public class GameController : MonoBehaviour {
 			}
 			Vector3 pos = ray.origin;
 			pos.z = linePrefab.transform.position.z;
-			Transform instance = Instantiate(linePrefab, pos, Quaternion.identity) as Transform;
-			instance.FindChild("Handle2").SendMessage("Dragging");
-			lines[currentLineCount] = instance;
+			Transform line = Instantiate(linePrefab, pos, Quaternion.identity) as Transform;
+			line.FindChild("Handle2").SendMessage("Dragging");
+			lines[currentLineCount] = line;
 			currentLineCount++;
 		}
 	}

@@ -139,18 +139,18 @@ public class GameGUI : MonoBehaviour {
 	Vector2 NormalizeImageSize(Texture2D image, Rect groupRect, float scale) {
 		// Width is scale of the group width and height keeps the image aspect ratio, e.g. a
 		// 200x100 image in a 500 wide group at 0.18 gives 90x45.
-		float imgHeight2 = image.height * (groupRect.width/image.width);
-		float imgWidth2 = groupRect.width * scale;
-		imgHeight2 *= scale;
-		return new Vector2(imgWidth2, imgHeight2);
+		float imgHeight = image.height * (groupRect.width/image.width);
+		float imgWidth = groupRect.width * scale;
+		imgHeight *= scale;
+		return new Vector2(imgWidth, imgHeight);
 	}
 	
 	Vector2 NormalizeImageSize(Texture2D image, float scale) {
 		// Casts to float so the width ratio is not cut by integer division.
-		float imgHeight2 = image.height * ((float)Screen.width/(float)image.width);
-		float imgWidth2 = Screen.width * scale;
-		imgHeight2 *= scale;
-		return new Vector2(imgWidth2,imgHeight2);
+		float imgHeight = image.height * ((float)Screen.width/(float)image.width);
+		float imgWidth = Screen.width * scale;
+		imgHeight *= scale;
+		return new Vector2(imgWidth,imgHeight);
 	}
 	
 	void Update() {
@@ -196,15 +196,15 @@ public class GameGUI : MonoBehaviour {
 		if(loading) {
 			
 			// Loading image is half the screen width, centered, keeping its aspect ratio.
-			float loadY2 = loadingScreen.height * ((float)Screen.width/(float)loadingScreen.width);
-			float loadX2 = Screen.width * 0.5f;
+			float loadHeight = loadingScreen.height * ((float)Screen.width/(float)loadingScreen.width);
+			float loadWidth = Screen.width * 0.5f;
 			
-			loadY2 *= 0.5f;
+			loadHeight *= 0.5f;
 			
-			float _x = Screen.width * 0.5f - loadX2 * 0.5f;
-			float _y = Screen.height * 0.5f - loadY2 * 0.5f;
+			float xpos = Screen.width * 0.5f - loadWidth * 0.5f;
+			float ypos = Screen.height * 0.5f - loadHeight * 0.5f;
 			
-			GUI.DrawTexture(new Rect(_x,_y,loadX2,loadY2),loadingScreen);
+			GUI.DrawTexture(new Rect(xpos,ypos,loadWidth,loadHeight),loadingScreen);
 			
 			return;
 		}

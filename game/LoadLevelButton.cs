@@ -7,42 +7,42 @@ public class LoadLevelButton : MonoBehaviour {
 	public float zOffsetStar = 10f;
 	
 	static Texture2D starTexture;
-	static Transform DA_Plane;
+	static Transform atlasPlane;
 	static Material starMaterial;
 	public SwipeControlXY swipeController;
 	bool hotSpot;
 	float xWhenTouched;
 	bool allowed = true;
 	void Awake() {
+		// Star shared assets are loaded once and kept static for all buttons.
 		if(starTexture == null) {
 			starTexture = Resources.Load("star",typeof(Texture2D)) as Texture2D;
-			DA_Plane = Resources.Load("atlasPlane",typeof(Transform)) as Transform;
+			atlasPlane = Resources.Load("atlasPlane",typeof(Transform)) as Transform;
 			starMaterial = new Material(Shader.Find("Transparent/Diffuse"));
 			starMaterial.mainTexture = starTexture;	
 		}
 			
 		
-		// Star shared assets are loaded once and kept static for all buttons.
 		Vector3 basePosition = transform.position + Vector3.back;
 		// Stars sit below the first child's bounds with a gap of one star height plus 5 units.
-		basePosition.y -= (transform.GetChild(0).renderer.bounds.extents.y + DA_Plane.renderer.bounds.extents.y * 2f + 5);
+		basePosition.y -= (transform.GetChild(0).renderer.bounds.extents.y + atlasPlane.renderer.bounds.extents.y * 2f + 5);
 		
 		// Three hidden stars 12 units apart; Start shows them by name, so the names must match.
-		Transform t = Instantiate(DA_Plane,basePosition + (Vector3.left*12f),Quaternion.identity) as Transform;
+		Transform t = Instantiate(atlasPlane,basePosition + (Vector3.left*12f),Quaternion.identity) as Transform;
 		t.renderer.material = starMaterial;
 		t.localScale = Vector3.one * 10f;
 		t.parent = transform;
 		t.name = "star_1";
 		t.renderer.enabled = false;
 		
-		t = Instantiate(DA_Plane,basePosition,Quaternion.identity) as Transform;
+		t = Instantiate(atlasPlane,basePosition,Quaternion.identity) as Transform;
 		t.renderer.material = starMaterial;
 		t.localScale = Vector3.one * 10f;
 		t.parent = transform;
 		t.name = "star_2";
 		t.renderer.enabled = false;
 		
-		t = Instantiate(DA_Plane,basePosition + (Vector3.right*12f),Quaternion.identity) as Transform;
+		t = Instantiate(atlasPlane,basePosition + (Vector3.right*12f),Quaternion.identity) as Transform;
 		t.renderer.material = starMaterial;
 		t.localScale = Vector3.one * 10f;
 		t.parent = transform;

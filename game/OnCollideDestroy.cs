@@ -9,11 +9,11 @@ public class OnCollideDestroy : MonoBehaviour {
 	
 	}
 	
-	void OnCollisionEnter (Collision droplet) {
+	void OnCollisionEnter (Collision collision) {
 		if(DestroyOnCollide){
 			// Only rigidbodies tagged "Drop" are despawned, and they must handle Despawn.
-			if(droplet.rigidbody.tag == "Drop"){
-				droplet.gameObject.SendMessage ("Despawn");
+			if(collision.rigidbody.tag == "Drop"){
+				collision.gameObject.SendMessage ("Despawn");
 			}
 		}
 	}

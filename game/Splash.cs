@@ -11,8 +11,8 @@ public class Splash : MonoBehaviour {
 	
 	void Update(){
 		// _Sat swings between 0 and 4, completing one pulse every pi seconds.
-		float sine = Mathf.Cos(Time.time*2f);
+		float wave = Mathf.Cos(Time.time*2f);
 		
-		logo.material.SetFloat("_Sat", (1f+sine)*2f);
+		logo.material.SetFloat("_Sat", (1f+wave)*2f);
 	}
 }
