@@ -40,7 +40,7 @@ IEnumerator Start () {
 		Transform part = (Transform)Instantiate(trail, transform.position, transform.rotation);
 		GameObject launcher = GameObject.Find("RocketLauncher");
 			if(launcher != null)
-			part.transform.parent = GameObject.Find("RocketLauncher").transform;
+			part.parent = launcher.transform;
 
 			// The trail prefab needs a Gravity component to take the colour.
 			if(useTrailColor)

@@ -59,35 +59,35 @@ public class GameController : MonoBehaviour {
 	
 	void Start() {
 		GameObject obj = new GameObject("PauseBlocker");
-		BoxCollider c = obj.AddComponent<BoxCollider>() as BoxCollider;
+		BoxCollider c = obj.AddComponent<BoxCollider>();
 		c.center = new Vector3(-160,-80,0);
 		c.size = new Vector3(40,40,40);
 		obj.tag = "Handle";
 		obj.layer = LayerMask.NameToLayer("GUI");
 		
 		obj = new GameObject("TopWall");
-		c = obj.AddComponent<BoxCollider>() as BoxCollider;
+		c = obj.AddComponent<BoxCollider>();
 		c.center = new Vector3(0,115,0);
 		c.size = new Vector3(400,30,30);
 		obj.tag = "Handle";
 		obj.layer = LayerMask.NameToLayer("GUI");
 		
 		obj = new GameObject("BottomWall");
-		c = obj.AddComponent<BoxCollider>() as BoxCollider;
+		c = obj.AddComponent<BoxCollider>();
 		c.center = new Vector3(0,-115,0);
 		c.size = new Vector3(400,30,30);
 		obj.tag = "Handle";
 		obj.layer = LayerMask.NameToLayer("GUI");
 		
 		obj = new GameObject("LeftWall");
-		c = obj.AddComponent<BoxCollider>() as BoxCollider;
+		c = obj.AddComponent<BoxCollider>();
 		c.center = new Vector3(-195,0,0);
 		c.size = new Vector3(30,210,30);
 		obj.tag = "Handle";
 		obj.layer = LayerMask.NameToLayer("GUI");
 		
 		obj = new GameObject("RightWall");
-		c = obj.AddComponent<BoxCollider>() as BoxCollider;
+		c = obj.AddComponent<BoxCollider>();
 		c.center = new Vector3(195,0,0);
 		c.size = new Vector3(30,210,30);
 		obj.tag = "Handle";
@@ -95,7 +95,7 @@ public class GameController : MonoBehaviour {
 		
 		foreach (RageSpline s in FindObjectsOfType(typeof(RageSpline))) {
 			obj = s.gameObject;
-			Rigidbody r = obj.AddComponent<Rigidbody>() as Rigidbody;
+			Rigidbody r = obj.AddComponent<Rigidbody>();
 			r.isKinematic = true;
 			r.collisionDetectionMode = CollisionDetectionMode.ContinuousDynamic;
 			r.interpolation = RigidbodyInterpolation.Interpolate;

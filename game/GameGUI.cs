@@ -147,7 +147,7 @@ public class GameGUI : MonoBehaviour {
 	
 	Vector2 NormalizeImageSize(Texture2D image, float scale) {
 		// Casts to float so the width ratio is not cut by integer division.
-		float imgHeight = image.height * ((float)Screen.width/(float)image.width);
+		float imgHeight = image.height * ((float)Screen.width/image.width);
 		float imgWidth = Screen.width * scale;
 		imgHeight *= scale;
 		return new Vector2(imgWidth,imgHeight);
@@ -196,7 +196,7 @@ public class GameGUI : MonoBehaviour {
 		if(loading) {
 			
 			// Loading image is half the screen width, centered, keeping its aspect ratio.
-			float loadHeight = loadingScreen.height * ((float)Screen.width/(float)loadingScreen.width);
+			float loadHeight = loadingScreen.height * ((float)Screen.width/loadingScreen.width);
 			float loadWidth = Screen.width * 0.5f;
 			
 			loadHeight *= 0.5f;

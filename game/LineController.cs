@@ -36,8 +36,8 @@ public class LineController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Vector3 delta = (handle1.position - handle2.position);
-		float len = (delta.magnitude);
+		Vector3 delta = handle1.position - handle2.position;
+		float len = delta.magnitude;
 		
 		// Midpoint of the two handles.
 		Vector3 center = delta * -0.5f + handle1.position;

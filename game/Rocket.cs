@@ -29,7 +29,7 @@ public ParticleEmitter glow;
 		Transform explode = (Transform)Instantiate(explosions[(int)(Random.value * explosions.Length)], transform.position, transform.rotation);
 		    GameObject launcher = GameObject.Find("RocketLauncher");
 			if(launcher != null)
-			explode.transform.parent = GameObject.Find("RocketLauncher").transform;
+			explode.parent = launcher.transform;
 
 		if(glow)
 		Destroy(glow.gameObject);

@@ -18,7 +18,7 @@ public class SurfaceController : MonoBehaviour {
 			// bouncyness speed away from the surface.
 			average = -average.normalized;
 			
-			collision.rigidbody.velocity += (average) * bouncyness;
+			collision.rigidbody.velocity += average * bouncyness;
 			// Begin stretch ANIMATION
 			if(thumpPower != 0){
 			StartCoroutine(Thump());
